@@ -10,6 +10,7 @@ public GameObject fbPannel;
 
     void Awake()
     {
+        StartCoroutine(changeAd());
     }
 
 
