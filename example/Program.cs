@@ -1,5 +1,5 @@
 // The start: plays Unity's part. It builds the scenes as they load, runs the frames and takes the player's
-// moves, clicks and button presses as typed commands, printing what each changed in the scene.
+// actions as typed commands, printing what each changed in the scene.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,7 @@ using Algorithm = MazeSpawner.MazeGenerationAlgorithm;
 using Object = UnityEngine.Object;
 
 public static class Example {
-    public const float FrameTime = 0.02f;
+    const float FrameTime = 0.02f;
     static Algorithm algorithm;
 
     static Example() => SceneManager.sceneLoaded += Build;

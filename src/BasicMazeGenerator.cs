@@ -22,13 +22,14 @@ public abstract class BasicMazeGenerator {
 
     public void GenerateMaze() {
         Carve();
-        var distance = new Dictionary<(int, int), int> { [(0, 0)] = 0 };
-        var queue = new Queue<(int, int)>(distance.Keys);
+        // The last cell that a breadth-first walk from (0, 0) reaches is the farthest.
+        var seen = new HashSet<(int, int)> { (0, 0) };
+        var queue = new Queue<(int, int)>(seen);
         var last = (0, 0);
         while (queue.Count > 0) {
             last = queue.Dequeue();
             foreach (var next in Neighbours(last.Item1, last.Item2, true))
-                if (distance.TryAdd(next, distance[last] + 1)) queue.Enqueue(next);
+                if (seen.Add(next)) queue.Enqueue(next);
         }
         mMaze[last.Item1, last.Item2].IsGoal = true;
     }

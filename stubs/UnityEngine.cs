@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: only the members the game's scripts and the example call. Objects live in
-// a scene list, messages (Awake, Start, Update, OnMouseDown...) are called by name, and the host advances
-// time with MonoBehaviour.RunFrame. No rendering, physics or input: the host plays those.
+// Stand-in for the Unity engine, with the members the scripts and the example call: a scene list, messages
+// called by name, and frames that the host runs with MonoBehaviour.RunFrame. No rendering, physics or input.
 using System;
 using System.Collections;
 using System.Collections.Generic;
