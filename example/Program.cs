@@ -73,17 +73,17 @@ public static class Example {
             new GameObject("mainScreen").AddComponent<mainScreen>().fbPannel = panel;
             return;
         }
-        GameObject ball = Make("ball", false, 0.5f), wall = Make("Wall", true);
+        GameObject ball = Make("ball", false, 0, 0.5f), wall = Make("Wall", true);
         ball.AddComponent<Rigidbody>().Sleep();
         ball.AddComponent<Player3DExample>();
-        Make("ground", false, 0, -2);
+        Make("ground", false, 0, 0, -2);
         var walls = wall.AddComponent<destructable>();
         walls.ladder = new GameObject("ladder", true);
         walls.diwar = Make("diwar", true);
         walls.terr = Make("ground", true);
         var camera = new GameObject("camera").AddComponent<follow_player>();
         camera.player = ball.transform;
-        camera.pl2 = Make("centre", false, 0, 29.4f, 29.4f).transform;
+        camera.pl2 = Make("centre", false, 29.4f, 0, 29.4f).transform;
         var manager = new GameObject("GameManager").AddComponent<GameManager>();
         manager.award = new GameObject("award").AddComponent<Text>();
         manager.timetext = new GameObject("timetext").AddComponent<Text>();
@@ -109,7 +109,7 @@ public static class Example {
     }
 
     // An object that is seen and touched: a Renderer and a Collider.
-    static GameObject Make(string name, bool prefab = false, float y = 0, float z = 0, float x = 0) {
+    static GameObject Make(string name, bool prefab = false, float x = 0, float y = 0, float z = 0) {
         var made = new GameObject(name, prefab);
         made.transform.position = new Vector3(x, y, z);
         made.AddComponent<Renderer>();
