@@ -29,9 +29,9 @@ Material m;
 					}
 					if(gand==2){
 						chutiyaap.y=transform.position.y+2.13f;
-						ghumaav.y=transform.eulerAngles.y;
-					  // Exact float matches: only a y rotation of exactly 0, 90, 180 or 270 places
-					  // a ladder, yet the choice is still cleared below.
+						ghumaav.y=Mathf.Round(transform.eulerAngles.y)%360;
+					  // Only a y rotation near 0, 90, 180 or 270 places a ladder, yet the choice is
+					  // still cleared below.
 					  if(ghumaav.y==0){
 						 chutiyaap.x=transform.position.x;
 						 chutiyaap.z=transform.position.z-0.4f;

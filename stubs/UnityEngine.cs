@@ -155,13 +155,15 @@ namespace UnityEngine {
         public static Quaternion identity => new Quaternion();
 
         public static Quaternion Euler(float x, float y, float z) =>
-            new Quaternion { x = (x + 360) % 360, y = (y + 360) % 360, z = (z + 360) % 360 };
+            new Quaternion { x = x % 360, y = y % 360, z = z % 360 };
 
         public Vector3 eulerAngles => new Vector3(x, y, z);
     }
 
     public static class Mathf {
         public static int FloorToInt(float f) => (int)Math.Floor(f);
+
+        public static float Round(float f) => MathF.Round(f);
     }
 
     public static class Random {

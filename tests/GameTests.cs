@@ -137,6 +137,7 @@ public class GameTests {
         var walls = Object.FindObjectsOfType<destructable>();
         foreach (var (turn, x, z) in new (float, float, float)[] { (0, 0, -0.4f), (90, -0.4f, 0), (180, 0, 0.4f), (270, 0.4f, 0) }) {
             Transform wall = walls.First(w => w.transform.eulerAngles.y == turn).transform;
+            if (turn == 90) wall.rotation = Quaternion.Euler(0, 89.99999f, 0);
             PlayerPrefs.SetInt(Choice, 2);
             wall.gameObject.SendMessage("OnMouseDown");
             Assert.Equal("ladder(Clone) " + (wall.position + new Vector3(x, 2.13f, z)), Object.FindObjectsOfType<GameObject>().Select(g => g.name + " " + g.transform.position).Last());
