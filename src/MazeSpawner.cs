@@ -33,6 +33,7 @@ public class MazeSpawner : MonoBehaviour {
     public GameObject remo;
 
     int RandomSeed = 12345;
+    System.Random rnd;
     BasicMazeGenerator mMazeGenerator = null;
 
 	public int Rows = 15;
@@ -52,7 +53,7 @@ public class MazeSpawner : MonoBehaviour {
         level = PlayerPrefs.GetInt("level_numb");
         Debug.Log("after");
         Debug.Log(level);
-        // This seeds UnityEngine.Random only. makeRand draws from its own System.Random.
+        // The level seeds makeRand's System.Random and UnityEngine.Random.
         RandomSeed = level;
         UnityEngine.Random.seed = level;
 
@@ -215,7 +216,7 @@ public class MazeSpawner : MonoBehaviour {
     int makeRand(int start, int end, int nope)
     {
         int ret = 0;
-        System.Random rnd = new System.Random();
+        rnd = rnd ?? new System.Random(RandomSeed);
         do
         {
             ret = start + (rnd.Next() % (end + 1)); // Do NOT use rnd.Next(start, end)!!
@@ -233,7 +234,7 @@ public class MazeSpawner : MonoBehaviour {
     int makeRand(int start, int end, int nope, int nope2)
     {
         int ret = 0;
-        System.Random rnd = new System.Random();
+        rnd = rnd ?? new System.Random(RandomSeed);
         do
         {
             ret = start + (rnd.Next() % (end + 1)); // Do NOT use rnd.Next(start, end)!!

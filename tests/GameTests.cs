@@ -154,7 +154,7 @@ public class GameTests {
         Assert.Equal(3, new[] { "plane", "Wall(Clone)", "ball" }.Select(name => GameObject.Find(name).GetComponent<Renderer>().material).Distinct().Count());
         var terrains = new bool[2];
         for (int i = 0; i < 50 && !terrains.All(seen => seen); i++) {
-            Play(Algorithm.PureRecursive, 2);
+            Play(Algorithm.PureRecursive, 2 * i + 2);
             bool first = GameObject.Find("t1(Clone)") != null;
             Assert.Equal(first, GameObject.Find("remo") == null);
             terrains[first ? 0 : 1] = true;
