@@ -55,6 +55,7 @@ public class MazeSpawner : MonoBehaviour {
         Debug.Log(level);
         // The level seeds makeRand's System.Random and UnityEngine.Random.
         RandomSeed = level;
+        rnd = new System.Random(RandomSeed);
         UnityEngine.Random.seed = level;
 
 
@@ -216,7 +217,6 @@ public class MazeSpawner : MonoBehaviour {
     int makeRand(int start, int end, int nope)
     {
         int ret = 0;
-        rnd = rnd ?? new System.Random(RandomSeed);
         do
         {
             ret = start + (rnd.Next() % (end + 1)); // Do NOT use rnd.Next(start, end)!!
@@ -234,7 +234,6 @@ public class MazeSpawner : MonoBehaviour {
     int makeRand(int start, int end, int nope, int nope2)
     {
         int ret = 0;
-        rnd = rnd ?? new System.Random(RandomSeed);
         do
         {
             ret = start + (rnd.Next() % (end + 1)); // Do NOT use rnd.Next(start, end)!!
