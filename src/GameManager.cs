@@ -6,15 +6,15 @@ public class GameManager : MonoBehaviour
 {
     private float min;
     public Text award;
-    private int pussy;
+    private int coins;
     public Text timetext;
-    string jj = "Coins Awarded : ";
+    string awardPrefix = "Coins Awarded : ";
     string score_key = "total_Sc";
     bool gameEnd;
     public GameObject complete_lev;
     public GameObject player;
     public GameObject confetti, pause_screen;
-    bool ty = true;
+    bool canCelebrate = true;
 
     public Vector3 offset_far = new Vector3(0, 18, -18);
 
@@ -26,7 +26,7 @@ public class GameManager : MonoBehaviour
         // twice. The completion screen is still shown on every call.
         if (gameEnd == false)
         {
-            pussy = PlayerPrefs.GetInt(score_key);
+            coins = PlayerPrefs.GetInt(score_key);
             celebrate();
             min = Mathf.FloorToInt(time / 60);
             // The boundaries are inclusive: exactly 60 seconds gets the top tier, and exactly 120
@@ -34,41 +34,41 @@ public class GameManager : MonoBehaviour
             if (time <= 60)
             {
 
-                PlayerPrefs.SetInt(score_key, pussy + 7);
-                award.text = jj + "70";
+                PlayerPrefs.SetInt(score_key, coins + 7);
+                award.text = awardPrefix + "70";
             }
             else if (time > 60 && time <= 120)
             {
 
-                PlayerPrefs.SetInt(score_key, pussy + 4);
-                award.text = jj + "40";
+                PlayerPrefs.SetInt(score_key, coins + 4);
+                award.text = awardPrefix + "40";
             }
             else
             {
 
-                PlayerPrefs.SetInt(score_key,pussy + 2);
-                award.text = jj + "20";
+                PlayerPrefs.SetInt(score_key,coins + 2);
+                award.text = awardPrefix + "20";
             }
             gameEnd = true;
             // For example, 125.7 seconds shows "02 min 05 sec".
             timetext.text = "Time Taken : " + min.ToString("00") + " min " + Mathf.FloorToInt((time % 60)).ToString("00") + " sec ";
-            // Invoke looks the method up by name, so renaming mkb silently stops the ad.
-            Invoke("mkb", 1.3f);
+            // Invoke looks manageAds up by name, so renaming it silently stops the ad.
+            Invoke("manageAds", 1.3f);
         }
     }
 
     void celebrate() {
-        if (ty)
+        if (canCelebrate)
         {
             Vector3 pos_n = player.transform.position;
             pos_n.y += 4;
             Instantiate(confetti, pos_n, Quaternion.identity);
-            ty = false;
+            canCelebrate = false;
         }
         
     }
    
-    void mkb()
+    void manageAds()
      {
         AdManager.Instance.manageAds();
         }
