@@ -12,7 +12,7 @@ public class LO_LoadScene : MonoBehaviour{
         {
 
         FindObjectOfType<AdManager>().hideBanner();
-        }catch(System.Exception e)
+        }catch(System.Exception)
         {
 
         }
