@@ -70,13 +70,13 @@ public class AdManager : MonoBehaviour
             Debug.Log("BBBanner loaded");
             Advertisement.Banner.Show(bannerPlacement);
         }
-        catch (Exception e)
+        catch (Exception)
         {
             try
             {
                 ShowBannerWhenReady();
             }
-            catch (Exception f)
+            catch (Exception)
             {
 
             }
@@ -107,13 +107,13 @@ public class AdManager : MonoBehaviour
 
             Advertisement.Banner.Show(bannerPlacement2);
         }
-        catch (Exception e)
+        catch (Exception)
         {
             try
             {
                 ShowBannerWhenReady2();
             }
-            catch (Exception f)
+            catch (Exception)
             {
 
             }
