@@ -86,14 +86,14 @@ public class AdManager : MonoBehaviour
     {
         if (Advertisement.IsReady("banner"))
         {
-            Debug.Log("RANDI KA BACCHA");
+            Debug.Log("Banner ready");
             Advertisement.Banner.Show(bannerPlacement);
         }
         else
         {
             if (Advertisement.IsReady("banner2"))
             {
-                Debug.Log("RANDI KA BACCHA");
+                Debug.Log("Banner ready");
                 Advertisement.Banner.Show(bannerPlacement2);
             }
         }
@@ -157,7 +157,7 @@ public class AdManager : MonoBehaviour
             showVideo();
 		}
 
-		Debug.Log ("dfghjukilookjhgjk - " + counter);
+		Debug.Log ("Ad counter - " + counter);
 
 		// The counter is raised after the check, so the saved value is the next call's position.
 		counter = counter + 1;
@@ -170,7 +170,7 @@ public class AdManager : MonoBehaviour
 	/// On the AdMob path, the reward choice is stored under the dist key, replacing any earlier
 	/// one.
 	/// </summary>
-	private void HandleRewardBasedVideoRewarded(object sebder, EventArgs args)
+	private void HandleRewardBasedVideoRewarded(object sender, EventArgs args)
 	{
 		if (whichReward == 1) {
             PlayerPrefs.SetInt(dist, 1);
