@@ -59,22 +59,21 @@ public class MazeSpawner : MonoBehaviour {
         UnityEngine.Random.seed = level;
 
 
-        int even = 0;
-        even = level % 2;
+        int odd = level % 2;
 
         // Even levels pick ball, wall and terrain. Odd levels colour the plane, walls and ball
         // from mater.
-        if(even == 0)
+        if(odd == 0)
         {
-            int baal = makeRand(0, 10, 11);
+            int ballMaterial = makeRand(0, 10, 11);
 
-            ball.GetComponent<Renderer>().material = mater[baal];
+            ball.GetComponent<Renderer>().material = mater[ballMaterial];
 
-            int on = makeRand(0, 1, 2);
+            int terrain = makeRand(0, 1, 2);
 
             // This gives 0..5, so on2 is chosen about one time in six and on1 otherwise.
-            int bol = makeRand(0, 5, 2);
-            if (bol == 0)
+            int wallPick = makeRand(0, 5, 2);
+            if (wallPick == 0)
             {
                 Wall.GetComponent<Renderer>().material = on2;
             }
@@ -85,7 +84,7 @@ public class MazeSpawner : MonoBehaviour {
 
             if (terrain1Visible)
             {
-                if (on == 0)
+                if (terrain == 0)
                 {
                     Instantiate(t1, new Vector3(-27.0f, 0.0f, -27.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
                     // remo is destroyed only when t1 is the terrain.
@@ -103,17 +102,17 @@ public class MazeSpawner : MonoBehaviour {
         }
         else
         {
-            int w = makeRand(0, 3, 15);
-            plane.GetComponent<Renderer>().material = mater[w];
-            // Draws 4..14 and keeps 4..10, and a 4 becomes 7 when w is 1. So the walls never take
-            // slots 0-3, where the plane's material comes from.
-            int bc1 = makeRand(4, 10, w);
-            Wall.GetComponent<Renderer>().material = mater[bc1];
+            int planeMaterial = makeRand(0, 3, 15);
+            plane.GetComponent<Renderer>().material = mater[planeMaterial];
+            // Draws 4..14 and keeps 4..10, and a 4 becomes 7 when planeMaterial is 1. So the walls never
+            // take slots 0-3, where the plane's material comes from.
+            int wallMaterial = makeRand(4, 10, planeMaterial);
+            Wall.GetComponent<Renderer>().material = mater[wallMaterial];
 
-            // The loop rejects w and bc1, so the ball's material differs from both the plane's and
-            // the walls'.
-            int zaz = makeRand(0, 10, w, bc1);
-            ball.GetComponent<Renderer>().material = mater[zaz];
+            // The loop rejects planeMaterial and wallMaterial, so the ball's material differs from both the
+            // plane's and the walls'.
+            int ballMaterial = makeRand(0, 10, planeMaterial, wallMaterial);
+            ball.GetComponent<Renderer>().material = mater[ballMaterial];
 
             // The plane's material is set first, so this copy starts with it.
             Instantiate(plane, new Vector3(25f, -0.5f, 32f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
