@@ -153,29 +153,29 @@ public class MazeSpawner : MonoBehaviour {
                 if (cell.WallRight) {
 					// Each wall sits half a cell (2) from the cell centre and is offset by the
 					// Wall prefab's own position. The rotation turns it to face its side.
-					tmp = Instantiate(Wall, new Vector3(x + CellWidth/2,0,z) + Wall.transform.position, Quaternion.Euler(0,90,0)) as GameObject;// right
+					tmp = Instantiate(Wall, new Vector3(x + CellWidth/2,0,z) + Wall.transform.position, Quaternion.Euler(0,90,0));// right
 					tmp.transform.parent = transform;
 				}
 				if (cell.WallFront) {
-					tmp = Instantiate(Wall, new Vector3(x,0,z + CellHeight/2) + Wall.transform.position, Quaternion.Euler(0,0,0)) as GameObject;// front
+					tmp = Instantiate(Wall, new Vector3(x,0,z + CellHeight/2) + Wall.transform.position, Quaternion.Euler(0,0,0));// front
 					tmp.transform.parent = transform;
 				}
 				if (cell.WallLeft) {
-					tmp = Instantiate(Wall, new Vector3(x - CellWidth/2,0,z) + Wall.transform.position, Quaternion.Euler(0,270,0)) as GameObject;// left
+					tmp = Instantiate(Wall, new Vector3(x - CellWidth/2,0,z) + Wall.transform.position, Quaternion.Euler(0,270,0));// left
 					tmp.transform.parent = transform;
 				}
 				if (cell.WallBack) {
-					tmp = Instantiate(Wall, new Vector3(x,0,z - CellHeight/2) + Wall.transform.position, Quaternion.Euler(0,180,0)) as GameObject;// back
+					tmp = Instantiate(Wall, new Vector3(x,0,z - CellHeight/2) + Wall.transform.position, Quaternion.Euler(0,180,0));// back
 					tmp.transform.parent = transform;
 				}
 				if (cell.IsGoal && GoalPrefab != null) {
-					tmp = Instantiate(GoalPrefab, new Vector3(x,1,z), Quaternion.Euler(0,0,0)) as GameObject;
+					tmp = Instantiate(GoalPrefab, new Vector3(x,1,z), Quaternion.Euler(0,0,0));
 					tmp.transform.parent = transform;
 
 					// This holds only when z > 0, so a goal off row 0 gets a mirrored copy at
 					// Height - z. With 15 rows, row 3 (z 12.6) mirrors to 50.4.
 					if(Height - z < Height){
-						tmp = Instantiate(GoalPrefab, new Vector3(x,1,Height - z), Quaternion.Euler(0,0,0)) as GameObject;
+						tmp = Instantiate(GoalPrefab, new Vector3(x,1,Height - z), Quaternion.Euler(0,0,0));
 						tmp.transform.parent = transform;
 					}
 				}
@@ -193,7 +193,7 @@ public class MazeSpawner : MonoBehaviour {
 			z = -4.0f;
 
 			GameObject tmp;
-			tmp = Instantiate (Wall, new Vector3 (x, 0, z + CellHeight / 2) + Wall.transform.position, Quaternion.Euler (0, 0, 0)) as GameObject;// front
+			tmp = Instantiate (Wall, new Vector3 (x, 0, z + CellHeight / 2) + Wall.transform.position, Quaternion.Euler (0, 0, 0));// front
 			tmp.transform.parent = transform;
 		}
 
