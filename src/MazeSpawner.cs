@@ -86,18 +86,18 @@ public class MazeSpawner : MonoBehaviour {
             {
                 if (terrain == 0)
                 {
-                    Instantiate(t1, new Vector3(-27.0f, 0.0f, -27.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+                    Instantiate(t1, new Vector3(-27.0f, 0.0f, -27.0f), Quaternion.identity);
                     // remo is destroyed only when t1 is the terrain.
                     Destroy(remo);
                 }
                 else
                 {
-                    Instantiate(t2, new Vector3(-53.0f, 0.0f, -27.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+                    Instantiate(t2, new Vector3(-53.0f, 0.0f, -27.0f), Quaternion.identity);
                 }
             }
             else
             {
-                Instantiate(t2, new Vector3(-53.0f, 0.0f, -27.0f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+                Instantiate(t2, new Vector3(-53.0f, 0.0f, -27.0f), Quaternion.identity);
             }
         }
         else
@@ -115,7 +115,7 @@ public class MazeSpawner : MonoBehaviour {
             ball.GetComponent<Renderer>().material = mater[ballMaterial];
 
             // The plane's material is set first, so this copy starts with it.
-            Instantiate(plane, new Vector3(25f, -0.5f, 32f), Quaternion.Euler(0.0f, 0.0f, 0.0f));
+            Instantiate(plane, new Vector3(25f, -0.5f, 32f), Quaternion.identity);
         }
         switch (Algorithm){
 			case MazeGenerationAlgorithm.PureRecursive:
@@ -169,13 +169,13 @@ public class MazeSpawner : MonoBehaviour {
 					tmp.transform.parent = transform;
 				}
 				if (cell.IsGoal && GoalPrefab != null) {
-					tmp = Instantiate(GoalPrefab, new Vector3(x,1,z), Quaternion.Euler(0,0,0));
+					tmp = Instantiate(GoalPrefab, new Vector3(x,1,z), Quaternion.identity);
 					tmp.transform.parent = transform;
 
 					// This holds only when z > 0, so a goal off row 0 gets a mirrored copy at
 					// Height - z. With 15 rows, row 3 (z 12.6) mirrors to 50.4.
 					if(Height - z < Height){
-						tmp = Instantiate(GoalPrefab, new Vector3(x,1,Height - z), Quaternion.Euler(0,0,0));
+						tmp = Instantiate(GoalPrefab, new Vector3(x,1,Height - z), Quaternion.identity);
 						tmp.transform.parent = transform;
 					}
 				}
