@@ -19,7 +19,7 @@ public class Player3DExample : MonoBehaviour {
     }
 
     // Power-up 1 has just destroyed the ground by a wall; a resting body sleeps and would not fall, so wake it.
-    public void muth() {
+    public void wakeUp() {
         GetComponent<Rigidbody>().WakeUp();
     }
 }
